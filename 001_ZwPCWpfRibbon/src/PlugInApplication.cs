@@ -1,6 +1,5 @@
 using System.Globalization;
 using ZwSoft.ZwCAD.ApplicationServices.Core;
-using ZwSoft.ZwCAD.DatabaseServices;
 using ZwSoft.ZwCAD.Runtime;
 using System.Runtime.CompilerServices;
 

@@ -5,11 +5,7 @@ using System.Globalization;
 using System.Runtime.CompilerServices;
 using ZwSoft.ZwCAD.Windows.Data;
 using ZwSoft.Windows;
-using ZwSoft.ZwCAD.DatabaseServices;
 using ZwSoft.ZwCAD.ApplicationServices;
-using ZwSoft.ZwCAD.Colors;
-using ZwSoft.ZwCAD.Geometry;
-using ZwSoft.ZwCAD.EditorInput;
 using ZwSoft.ZwCAD.Internal;
 
 namespace ZwPCWpfRibbon

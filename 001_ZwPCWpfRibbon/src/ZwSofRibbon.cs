@@ -4,11 +4,8 @@ using System.Linq;
 using System.Windows.Documents;
 using ZwSoft.ZwCAD.ApplicationServices.Core;
 using ZwSoft.Windows;
-using ZwSoft.ZwCAD.PlottingServices;
 using ZwSoft.ZwCAD.Windows.Data;
 using ZwSoft.ZwCAD.Internal;
-using ZwSoft.ZwCAD.EditorInput;
-using ZwSoft.ZwCAD.Geometry;
 using ZwPCExManaged;
 
 namespace ZwPCWpfRibbon

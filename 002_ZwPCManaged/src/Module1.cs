@@ -8,6 +8,11 @@ using ZwPCManaged;
 internal partial class Module1
 {
 	/// <summary>
+	/// Whether the add-in's visuals are loaded; ev sets it from the add-in's result.
+	/// </summary>
+	internal static bool g_bIsInitilized;
+
+	/// <summary>
 	/// Loads the ribbon add-in's visuals and reports whether that succeeded. On the first call it
 	/// hooks the workspace variable. If the add-in reports false and no Idle handler is registered,
 	/// it registers one so the load is retried on idle.
