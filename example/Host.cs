@@ -138,7 +138,7 @@ public static class Host
         return double.Parse(text, CultureInfo.InvariantCulture);
     }
 
-    static RibbonSpinner[] Spinners()
+    public static RibbonSpinner[] Spinners()
     {
         return PointCloudPanel().Items.OfType<RibbonFlowPanel>().SelectMany(f => f.Items.OfType<RibbonRowPanel>())
             .SelectMany(r => r.Items.OfType<RibbonSpinner>()).ToArray();
