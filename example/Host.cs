@@ -1,6 +1,7 @@
 // The CAD host's part, so that the add-in can be started and used from a terminal: the host's
 // system variables, its ribbon, the point-cloud module's cloud and one host event a line.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -138,10 +139,17 @@ public static class Host
         return double.Parse(text, CultureInfo.InvariantCulture);
     }
 
+    /// <summary>
+    /// The rows that the add-in put into the point-cloud panel.
+    /// </summary>
+    static IEnumerable<RibbonRowPanel> Rows()
+    {
+        return PointCloudPanel().Items.OfType<RibbonFlowPanel>().SelectMany(f => f.Items.OfType<RibbonRowPanel>());
+    }
+
     public static RibbonSpinner[] Spinners()
     {
-        return PointCloudPanel().Items.OfType<RibbonFlowPanel>().SelectMany(f => f.Items.OfType<RibbonRowPanel>())
-            .SelectMany(r => r.Items.OfType<RibbonSpinner>()).ToArray();
+        return Rows().SelectMany(r => r.Items.OfType<RibbonSpinner>()).ToArray();
     }
 
     /// <summary>
@@ -149,8 +157,7 @@ public static class Host
     /// </summary>
     static string State()
     {
-        var rows = PointCloudPanel().Items.OfType<RibbonFlowPanel>().SelectMany(f => f.Items.OfType<RibbonRowPanel>())
-            .Select(r => r.Items.OfType<RibbonLabel>().First().Text + " " + Show(r.Items.OfType<RibbonSpinner>().First())).ToList();
+        var rows = Rows().Select(r => r.Items.OfType<RibbonLabel>().First().Text + " " + Show(r.Items.OfType<RibbonSpinner>().First())).ToList();
         if (rows.Count == 0)
         {
             rows.Add("no spinners");
