@@ -58,8 +58,14 @@ public class LoadTests : HostTest
     {
         Assert.False(Module1.ev());
         Assert.True(RibbonPCUpdateEventManager.Instance().HasIdle());
-        // A retry is pending: no second Idle handler.
-        Assert.True(Module1.ev());
+        // A retry is pending: no second Idle handler, and the load still failed.
+        Assert.False(Module1.ev());
+
+        // On the tab before its panel is there: loading fails and the retry stays.
+        Host.BuildRibbon(Commands.GetPCRibbontabName());
+        RibbonUpdataEngine.RibbonControl.Tabs[1].Panels.Clear();
+        Application.RaiseIdle();
+        Assert.True(RibbonPCUpdateEventManager.Instance().HasIdle());
 
         Host.BuildRibbon("Home");
         Application.RaiseIdle();

@@ -33,11 +33,11 @@ internal partial class Module1
 			// ends here with false. A failed parse also leaves the initialized flag false.
 			if (bool.TryParse(Convert.ToString(obj, CultureInfo.InvariantCulture), out Module1.g_bIsInitilized))
 			{
-				// Returns true when an idle retry is already pending, even if loading failed. This
-				// keeps a second Idle handler from being added.
+				// When an idle retry is already pending, no second Idle handler is added; the
+				// result is still whether loading succeeded.
 				if (Module1.g_bIsInitilized || RibbonPCUpdateEventManager.Instance().HasIdle())
 				{
-					num = true;
+					num = Module1.g_bIsInitilized;
 				}
 				else
 				{
