@@ -113,8 +113,7 @@ internal partial class Module1
 		if (assemblyRibbon != null)
 		{
 			MethodInfo methodInfo = assemblyRibbon.GetType("ZwPCWpfRibbon.Commands").GetMethod("UpdateIsEnabled", new Type[] { typeof(bool), typeof(double), typeof(double) });
-			object[] objArray = new object[] { bIsEnabled, dLocation, dThickness };
-			methodInfo.Invoke(null, objArray);
+			methodInfo.Invoke(null, new object[] { bIsEnabled, dLocation, dThickness });
 		}
 	}
 
@@ -127,8 +126,7 @@ internal partial class Module1
 		if (assemblyRibbon != null)
 		{
 			MethodInfo methodInfo = assemblyRibbon.GetType("ZwPCWpfRibbon.Commands").GetMethod("UpdateValueChange", new Type[] { typeof(double), typeof(double) });
-			object[] objArray = new object[] { dLocationChange, dThicknessChange };
-			methodInfo.Invoke(null, objArray);
+			methodInfo.Invoke(null, new object[] { dLocationChange, dThicknessChange });
 		}
 	}
 

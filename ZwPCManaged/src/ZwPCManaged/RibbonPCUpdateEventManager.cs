@@ -15,7 +15,6 @@ namespace ZwPCManaged
 
 		static RibbonPCUpdateEventManager()
 		{
-			RibbonPCUpdateEventManager.mInstance = null;
 			RibbonPCUpdateEventManager.mInstance = new RibbonPCUpdateEventManager();
 		}
 
@@ -86,7 +85,7 @@ namespace ZwPCManaged
 				ZwSoft.ZwCAD.Windows.Data.SystemVariable systemVariable = (ZwSoft.ZwCAD.Windows.Data.SystemVariable)sender;
 				if(systemVariable != null && string.Compare(systemVariable.Name, "WSCURRENT") == 0)
 				{
-					string str = Convert.ToString((object)systemVariable.Value, (IFormatProvider)CultureInfo.InvariantCulture);
+					string str = Convert.ToString(systemVariable.Value, CultureInfo.InvariantCulture);
 					
 					if(string.Compare(msWsCurrent, str) != 0)
 					{
@@ -103,9 +102,8 @@ namespace ZwPCManaged
 		/// </summary>
 		public void SyncWorkspace()
 		{
-			var uiBindings = RibbonUpdataEngine.UIBindings;
-			uiBindings.SystemVariables["WSCURRENT"].PropertyChanged += RibbonPCUpdateEventManager.mInstance.SystemVariableChanged;
-			msWsCurrent = Convert.ToString(ZwSoft.ZwCAD.ApplicationServices.Core.Application.GetSystemVariable("WSCURRENT"), (IFormatProvider)CultureInfo.InvariantCulture);
+			RibbonUpdataEngine.UIBindings.SystemVariables["WSCURRENT"].PropertyChanged += RibbonPCUpdateEventManager.mInstance.SystemVariableChanged;
+			msWsCurrent = Convert.ToString(ZwSoft.ZwCAD.ApplicationServices.Core.Application.GetSystemVariable("WSCURRENT"), CultureInfo.InvariantCulture);
 			mbIsInit = true;
 		}
 
