@@ -20,7 +20,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool ev()
 	{
-		bool num;
+		bool bLoaded;
 		if (!RibbonPCUpdateEventManager.Instance().HasInit())
 		{
 			RibbonPCUpdateEventManager.Instance().SyncWorkspace();
@@ -37,24 +37,24 @@ internal partial class Module1
 				// result is still whether loading succeeded.
 				if (Module1.g_bIsInitilized || RibbonPCUpdateEventManager.Instance().HasIdle())
 				{
-					num = Module1.g_bIsInitilized;
+					bLoaded = Module1.g_bIsInitilized;
 				}
 				else
 				{
 					RibbonPCUpdateEventManager.Instance().OnIdle();
-					num = false;
+					bLoaded = false;
 				}
 			}
 			else
 			{
-				num = false;
+				bLoaded = false;
 			}
 		}
 		else
 		{
-			num = false;
+			bLoaded = false;
 		}
-		return num;
+		return bLoaded;
 	}
 
 	/// <summary>
