@@ -27,13 +27,13 @@ namespace ZwPCWpfRibbon
                 else if (obj is double)
                 {
                     var text = TextIPEUtils.NoUnitsNumberToString((double)obj);
-                    var UnitPrecison = PropertyInfoBase.CurrentUnitsPrecision();
+                    var UnitPrecision = PropertyInfoBase.CurrentUnitsPrecision();
                     CultureInfo originalculture = CultureInfo.CurrentCulture;
                     // The culture is switched to invariant only for this format call, so the
                     // result always uses "." as the decimal separator.
                     System.Threading.Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
                     // With a precision of 2, the value 3.14159 is shown as "3.14".
-                    var result = string.Format($"{{0:F{UnitPrecison}}}", Convert.ToDouble(text));
+                    var result = string.Format($"{{0:F{UnitPrecision}}}", Convert.ToDouble(text));
                     System.Threading.Thread.CurrentThread.CurrentCulture = originalculture;
                     return result;
                 }

@@ -76,10 +76,10 @@ namespace ZwPCWpfRibbon
 
                         locationRow.Items.Add(locationLabel);
                         locationRow.Items.Add(rs);
-                        string strLcoaleId = Application.GetSystemVariable("VERLAN").ToString();
+                        string strLocaleId = Application.GetSystemVariable("VERLAN").ToString();
                         // English labels get three extra spacers, so the location spinner lines up
                         // with the thickness spinner below it.
-                        if (string.Equals(strLcoaleId, "en-US"))
+                        if (string.Equals(strLocaleId, "en-US"))
                         {
                             for(int i = 0; i < 3; i++)
                             {
@@ -93,25 +93,25 @@ namespace ZwPCWpfRibbon
 
                         RibbonRowPanel thickRow = new RibbonRowPanel();
 
-                        RibbonLabel entityLabel = new RibbonLabel();
-                        entityLabel.Text = Properties.ZwPCWpfRibbonRes.IDS_PCRIBBONCONTROL_THICKNESS;
+                        RibbonLabel thicknessLabel = new RibbonLabel();
+                        thicknessLabel.Text = Properties.ZwPCWpfRibbonRes.IDS_PCRIBBONCONTROL_THICKNESS;
                         // Thickness has a minimum of 0, so it can never be negative. It starts at
                         // 0 with a step of 10.
-                        RibbonSpinner thicknes_spinner = CreateRibbonBasicSpinner(new SpinnerInfo(1e+20, 0, 0, 10, 100));
-                        ResourceManager.spinnerList.Add(thicknes_spinner);
-                        thicknes_spinner.Id = ResourceManager.ThicknessSpinnerID;
-                        thicknes_spinner.IsEnabled = false;
+                        RibbonSpinner thickness_spinner = CreateRibbonBasicSpinner(new SpinnerInfo(1e+20, 0, 0, 10, 100));
+                        ResourceManager.spinnerList.Add(thickness_spinner);
+                        thickness_spinner.Id = ResourceManager.ThicknessSpinnerID;
+                        thickness_spinner.IsEnabled = false;
 
-                        RibbonToolTip entitytoolTip = new RibbonToolTip();
-                        entitytoolTip.Title = Properties.ZwPCWpfRibbonRes.IDS_PCRIBBONCONTROL_THICKNESS;
-                        entitytoolTip.Content = Properties.ZwPCWpfRibbonRes.IDS_PCRIBBONCONTROL_THICKNESS_TOOLTIP;
+                        RibbonToolTip thicknesstoolTip = new RibbonToolTip();
+                        thicknesstoolTip.Title = Properties.ZwPCWpfRibbonRes.IDS_PCRIBBONCONTROL_THICKNESS;
+                        thicknesstoolTip.Content = Properties.ZwPCWpfRibbonRes.IDS_PCRIBBONCONTROL_THICKNESS_TOOLTIP;
 
-                        thicknes_spinner.ToolTip = entitytoolTip;
-                        thicknes_spinner.ValueChanged += RibbonSpinner_ValueChanged;
+                        thickness_spinner.ToolTip = thicknesstoolTip;
+                        thickness_spinner.ValueChanged += RibbonSpinner_ValueChanged;
 
-                        thickRow.Items.Add(entityLabel);
+                        thickRow.Items.Add(thicknessLabel);
                         thickRow.Items.Add(rs);
-                        thickRow.Items.Add(thicknes_spinner);
+                        thickRow.Items.Add(thickness_spinner);
                         thickRow.Items.Add(rs);
 
 
