@@ -20,7 +20,7 @@ public abstract class HostTest
         RibbonUpdataEngine.RibbonControl = null;
         Host.Start("zh-CN");
         RibbonPCUpdateEventManager.Instance().RemoveIdle();
-        Module1.g_bIsInitilized = false;
+        Module1.g_bIsInitialized = false;
         Commands.ClearVisual();
         Commands.IsActivePointCloudPanel();
     }

@@ -74,11 +74,11 @@ public class LoadTests : HostTest
         RibbonUpdataEngine.RibbonControl.ActiveTab = RibbonUpdataEngine.RibbonControl.Tabs[1];
         Application.RaiseIdle();
         Assert.Equal(8, PanelCount);
-        Assert.True(Module1.g_bIsInitilized);
+        Assert.True(Module1.g_bIsInitialized);
         Assert.False(RibbonPCUpdateEventManager.Instance().HasIdle());
 
         // Unhooked: a rebuilt ribbon is not loaded on idle.
-        Module1.g_bIsInitilized = false;
+        Module1.g_bIsInitialized = false;
         Host.BuildRibbon(Commands.GetPCRibbontabName());
         Application.RaiseIdle();
         Assert.Equal(7, PanelCount);

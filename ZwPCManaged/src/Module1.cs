@@ -10,7 +10,7 @@ internal partial class Module1
 	/// <summary>
 	/// Whether the add-in's visuals are loaded; ev sets it from the add-in's result.
 	/// </summary>
-	internal static bool g_bIsInitilized;
+	internal static bool g_bIsInitialized;
 
 	/// <summary>
 	/// Loads the ribbon add-in's visuals and reports whether that succeeded. On the first call it
@@ -31,13 +31,13 @@ internal partial class Module1
 			object obj = assemblyRibbon.GetType("ZwPCWpfRibbon.Commands").GetMethod("AddVisual").Invoke(null, null);
 			// The add-in's result is parsed as text, so any value other than "True" or "False"
 			// ends here with false. A failed parse also leaves the initialized flag false.
-			if (bool.TryParse(Convert.ToString(obj, CultureInfo.InvariantCulture), out Module1.g_bIsInitilized))
+			if (bool.TryParse(Convert.ToString(obj, CultureInfo.InvariantCulture), out Module1.g_bIsInitialized))
 			{
 				// When an idle retry is already pending, no second Idle handler is added; the
 				// result is still whether loading succeeded.
-				if (Module1.g_bIsInitilized || RibbonPCUpdateEventManager.Instance().HasIdle())
+				if (Module1.g_bIsInitialized || RibbonPCUpdateEventManager.Instance().HasIdle())
 				{
-					bLoaded = Module1.g_bIsInitilized;
+					bLoaded = Module1.g_bIsInitialized;
 				}
 				else
 				{

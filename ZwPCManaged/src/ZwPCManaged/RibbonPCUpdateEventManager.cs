@@ -24,7 +24,7 @@ namespace ZwPCManaged
 		/// </summary>
 		public void Idle(object sender, EventArgs e)
 		{
-			if (!Module1.g_bIsInitilized)
+			if (!Module1.g_bIsInitialized)
 			{
 				ZwSoft.Windows.RibbonControl ribbonControl = RibbonUpdataEngine.RibbonControl as ZwSoft.Windows.RibbonControl;
 				if (null != ribbonControl)
@@ -43,7 +43,7 @@ namespace ZwPCManaged
 						string activeTabName = Convert.ToString(obj);
 						if (ribbonControl.ActiveTab.Name == activeTabName && Module1.ev())
 						{		
-							Module1.g_bIsInitilized = true;
+							Module1.g_bIsInitialized = true;
 							ZwSoft.ZwCAD.ApplicationServices.Core.Application.Idle -= Idle;
 							mbHasIdle = false;
 						}
